@@ -354,6 +354,7 @@ namespace TormeTo.Winamp2WMP.MediaTools
 								break;
 						}
 					}
+					GetTracksInWinampPlaylists();
 				}
 				else
 				{

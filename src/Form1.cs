@@ -1,0 +1,82 @@
+using System;
+using System.Threading;
+using System.Windows.Forms;
+using TormeTo.Winamp2WMP.Callbacks;
+using TormeTo.Winamp2WMP.MediaTools;
+
+namespace TormeTo.Winamp2WMP
+{
+    public partial class Form1 : Form
+    {
+        internal clsMediaTool MT = new clsMediaTool();
+        private clsCallbacks CB = new clsCallbacks();
+
+        public Form1()
+        {
+            InitializeComponent();
+            MT.mainForm = this;
+            this.Text = this.Text + " - " + MT.Version;
+            cboLibrary.Items.AddRange(Enum.GetNames(typeof(clsMediaTool.LibraryEnum)));
+        }
+
+        /// <summary>
+        /// Called from worker threads, so the line goes to the log through clsCallbacks.
+        /// </summary>
+        public void WriteLog(string _Text)
+        {
+            CB.ListBoxAddItem(this, lstLog, _Text);
+        }
+
+        private void Form1_Load(object sender, EventArgs e)
+        {
+            foreach (clsMediaTool.LibraryEnum eLibrary in Enum.GetValues(typeof(clsMediaTool.LibraryEnum)))
+            {
+                string sPath = (eLibrary == clsMediaTool.LibraryEnum.Winamp) ? MT.GetWinampXMLLocation : MT.GetiTunesXMLLocation;
+                bool bFound = MT.HasLibrary(eLibrary);
+                WriteLog(eLibrary.ToString() + (bFound ? " library found: " : " library not found: ") + sPath);
+                if (bFound && cboLibrary.SelectedIndex < 0) { cboLibrary.SelectedIndex = (int)eLibrary; }
+            }
+        }
+
+        private void btnRead_Click(object sender, EventArgs e)
+        {
+            RunJob("Reading library...", ReadLibrary);
+        }
+
+        private void ReadLibrary()
+        {
+            // The readers add to the tables, so a reread starts from empty ones.
+            MT.dtPlaylistList.Clear();
+            MT.dtTracksInPlaylists.Clear();
+            CB.ComboBox_GetSelectedIndex(this, cboLibrary);
+            if (CB.iTempVal == (int)clsMediaTool.LibraryEnum.Winamp) { MT.ReadWinampXML(); }
+            else { MT.ReadiTunesXML(); }
+            WriteLog("Read " + MT.dtPlaylistList.Rows.Count + " playlists, " + MT.dtTracksInPlaylists.Rows.Count + " tracks");
+        }
+
+        /// <summary>
+        /// Runs _Job on a worker thread with the buttons disabled and the grid unbound, since the
+        /// job fills or reads the tables behind it. Every control change goes through clsCallbacks.
+        /// </summary>
+        private void RunJob(string _Status, ThreadStart _Job)
+        {
+            Thread tJob = new Thread(delegate ()
+            {
+                SetBusy(true, _Status);
+                _Job();
+                CB.DataGridView_SetSource(this, dgvPlaylists, MT.dtPlaylistList);
+                SetBusy(false, "Ready");
+            });
+            tJob.IsBackground = true;
+            tJob.Start();
+        }
+
+        private void SetBusy(bool _Busy, string _Status)
+        {
+            CB.EnableDisable(this, btnRead, !_Busy);
+            if (_Busy) { CB.DataGridView_SetSource(this, dgvPlaylists, null); }
+            CB.ProgressBarStyle(this, progressBar, _Busy ? ProgressBarStyle.Marquee : ProgressBarStyle.Blocks);
+            CB.LabelText(this, lblStatus, _Status);
+        }
+    }
+}
