@@ -30,6 +30,11 @@ namespace TormeTo.Winamp2WMP
         {
             this.cboLibrary = new System.Windows.Forms.ComboBox();
             this.btnRead = new System.Windows.Forms.Button();
+            this.lblDriveSource = new System.Windows.Forms.Label();
+            this.txtDriveSource = new System.Windows.Forms.TextBox();
+            this.btnAnticipate = new System.Windows.Forms.Button();
+            this.btnUpdate = new System.Windows.Forms.Button();
+            this.btnStop = new System.Windows.Forms.Button();
             this.dgvPlaylists = new System.Windows.Forms.DataGridView();
             this.progressBar = new System.Windows.Forms.ProgressBar();
             this.lblStatus = new System.Windows.Forms.Label();
@@ -53,6 +58,50 @@ namespace TormeTo.Winamp2WMP
             this.btnRead.TabIndex = 1;
             this.btnRead.Text = "Read";
             this.btnRead.Click += new System.EventHandler(this.btnRead_Click);
+            //
+            // lblDriveSource
+            //
+            this.lblDriveSource.AutoSize = true;
+            this.lblDriveSource.Location = new System.Drawing.Point(222, 16);
+            this.lblDriveSource.Name = "lblDriveSource";
+            this.lblDriveSource.TabIndex = 6;
+            this.lblDriveSource.Text = "Card folder:";
+            //
+            // txtDriveSource
+            //
+            this.txtDriveSource.Location = new System.Drawing.Point(292, 12);
+            this.txtDriveSource.Name = "txtDriveSource";
+            this.txtDriveSource.Size = new System.Drawing.Size(140, 20);
+            this.txtDriveSource.TabIndex = 7;
+            this.txtDriveSource.Text = "E:\\";
+            //
+            // btnAnticipate
+            //
+            this.btnAnticipate.Location = new System.Drawing.Point(440, 11);
+            this.btnAnticipate.Name = "btnAnticipate";
+            this.btnAnticipate.Size = new System.Drawing.Size(75, 23);
+            this.btnAnticipate.TabIndex = 8;
+            this.btnAnticipate.Text = "Anticipate";
+            this.btnAnticipate.Click += new System.EventHandler(this.btnAnticipate_Click);
+            //
+            // btnUpdate
+            //
+            this.btnUpdate.Location = new System.Drawing.Point(519, 11);
+            this.btnUpdate.Name = "btnUpdate";
+            this.btnUpdate.Size = new System.Drawing.Size(75, 23);
+            this.btnUpdate.TabIndex = 9;
+            this.btnUpdate.Text = "Update";
+            this.btnUpdate.Click += new System.EventHandler(this.btnUpdate_Click);
+            //
+            // btnStop
+            //
+            this.btnStop.Enabled = false;
+            this.btnStop.Location = new System.Drawing.Point(598, 11);
+            this.btnStop.Name = "btnStop";
+            this.btnStop.Size = new System.Drawing.Size(74, 23);
+            this.btnStop.TabIndex = 10;
+            this.btnStop.Text = "Stop";
+            this.btnStop.Click += new System.EventHandler(this.btnStop_Click);
             //
             // dgvPlaylists
             //
@@ -94,6 +143,11 @@ namespace TormeTo.Winamp2WMP
             this.ClientSize = new System.Drawing.Size(684, 530);
             this.Controls.Add(this.cboLibrary);
             this.Controls.Add(this.btnRead);
+            this.Controls.Add(this.lblDriveSource);
+            this.Controls.Add(this.txtDriveSource);
+            this.Controls.Add(this.btnAnticipate);
+            this.Controls.Add(this.btnUpdate);
+            this.Controls.Add(this.btnStop);
             this.Controls.Add(this.dgvPlaylists);
             this.Controls.Add(this.progressBar);
             this.Controls.Add(this.lblStatus);
@@ -110,6 +164,11 @@ namespace TormeTo.Winamp2WMP
 
         private System.Windows.Forms.ComboBox cboLibrary;
         internal System.Windows.Forms.Button btnRead;
+        private System.Windows.Forms.Label lblDriveSource;
+        internal System.Windows.Forms.TextBox txtDriveSource;
+        internal System.Windows.Forms.Button btnAnticipate;
+        internal System.Windows.Forms.Button btnUpdate;
+        internal System.Windows.Forms.Button btnStop;
         internal System.Windows.Forms.DataGridView dgvPlaylists;
         private System.Windows.Forms.ProgressBar progressBar;
         private System.Windows.Forms.Label lblStatus;

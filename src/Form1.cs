@@ -40,7 +40,22 @@ namespace TormeTo.Winamp2WMP
 
         private void btnRead_Click(object sender, EventArgs e)
         {
-            RunJob("Reading library...", ReadLibrary);
+            RunJob("Reading library...", false, ReadLibrary);
+        }
+
+        private void btnAnticipate_Click(object sender, EventArgs e)
+        {
+            RunJob("Anticipating...", true, delegate () { SyncPlaylists(clsMediaTool.RunModeEnum.Anticipated); });
+        }
+
+        private void btnUpdate_Click(object sender, EventArgs e)
+        {
+            RunJob("Updating...", true, delegate () { SyncPlaylists(clsMediaTool.RunModeEnum.Update); });
+        }
+
+        private void btnStop_Click(object sender, EventArgs e)
+        {
+            MT.ForceStop = true;
         }
 
         private void ReadLibrary()
@@ -54,26 +69,36 @@ namespace TormeTo.Winamp2WMP
             WriteLog("Read " + MT.dtPlaylistList.Rows.Count + " playlists, " + MT.dtTracksInPlaylists.Rows.Count + " tracks");
         }
 
+        private void SyncPlaylists(clsMediaTool.RunModeEnum _RunMode)
+        {
+            CB.GetControlText(this, txtDriveSource);
+            MT.DriveSource = CB.cbControlText;
+            MT.SyncPlaylists(_RunMode);
+        }
+
         /// <summary>
         /// Runs _Job on a worker thread with the buttons disabled and the grid unbound, since the
         /// job fills or reads the tables behind it. Every control change goes through clsCallbacks.
         /// </summary>
-        private void RunJob(string _Status, ThreadStart _Job)
+        private void RunJob(string _Status, bool _CanStop, ThreadStart _Job)
         {
+            SetBusy(true, _CanStop, _Status);
             Thread tJob = new Thread(delegate ()
             {
-                SetBusy(true, _Status);
                 _Job();
                 CB.DataGridView_SetSource(this, dgvPlaylists, MT.dtPlaylistList);
-                SetBusy(false, "Ready");
+                SetBusy(false, false, "Ready");
             });
             tJob.IsBackground = true;
             tJob.Start();
         }
 
-        private void SetBusy(bool _Busy, string _Status)
+        private void SetBusy(bool _Busy, bool _CanStop, string _Status)
         {
             CB.EnableDisable(this, btnRead, !_Busy);
+            CB.EnableDisable(this, btnAnticipate, !_Busy);
+            CB.EnableDisable(this, btnUpdate, !_Busy);
+            CB.EnableDisable(this, btnStop, _CanStop);
             if (_Busy) { CB.DataGridView_SetSource(this, dgvPlaylists, null); }
             CB.ProgressBarStyle(this, progressBar, _Busy ? ProgressBarStyle.Marquee : ProgressBarStyle.Blocks);
             CB.LabelText(this, lblStatus, _Status);

@@ -1,9 +1,6 @@
-using System;
 using System.Collections;
 using System.Data;
 using System.Linq;
-using System.Threading;
-using System.Windows.Forms;
 using Xunit;
 
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
@@ -69,21 +66,14 @@ namespace TormeTo.Winamp2WMP.Tests
             {
                 lib.WriteiTunesLibrary(new[] { new[] { "7", "Abba", "Gold", "Waterloo", lib.Root + "/Abba/Gold/Waterloo.mp3" } },
                     new[] { "Library", "7" }, new[] { "Party", "7" });
-                Form1 form = null;
-                Thread tUI = new Thread(() => { form = new Form1(); Application.Run(form); });
-                tUI.SetApartmentState(ApartmentState.STA);
-                tUI.Start();
-                Func<Func<object>, object> onUI = f => { while (form == null || !form.IsHandleCreated) { Thread.Sleep(50); } return form.Invoke(f); };
+                using (Window window = new Window())
+                {
+                    window.Click(() => window.Form.btnRead);
 
-                onUI(() => { form.btnRead.PerformClick(); return null; });
-                for (int i = 0; i < 200 && (int)onUI(() => form.dgvPlaylists.Rows.Count) < 2; i++) { Thread.Sleep(50); }
-
-                Assert.Equal(2, (int)onUI(() => form.dgvPlaylists.Rows.Count));
-                string[] sLog = (string[])onUI(() => form.lstLog.Items.Cast<string>().ToArray());
-                Assert.Contains("iTunes library found: " + lib.Root + "\\iTunes\\iTunes Music Library.xml", sLog);
-                Assert.Contains("Read 2 playlists, 1 tracks", sLog);
-                onUI(() => { form.Close(); return null; });
-                tUI.Join();
+                    Assert.True(window.WaitFor(() => window.On(() => window.Form.dgvPlaylists.Rows.Count) == 2));
+                    Assert.Contains("iTunes library found: " + lib.Root + "\\iTunes\\iTunes Music Library.xml", window.Log());
+                    Assert.Contains("Read 2 playlists, 1 tracks", window.Log());
+                }
             }
         }
     }

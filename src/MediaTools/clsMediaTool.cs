@@ -311,6 +311,80 @@ namespace TormeTo.Winamp2WMP.MediaTools
 		}
 
 
+		/// <summary>
+		/// Copies the tracks of every playlist whose sync value is "true" to DriveSource as
+		/// artist\album\file, with one .m3u per playlist. Anticipated only logs what an update
+		/// would copy.
+		/// </summary>
+		public void SyncPlaylists(RunModeEnum _RunMode)
+		{
+			int[] iStateCount = new int[3];
+			int iMissing = 0;
+			try
+			{
+				mainForm.WriteLog("mediaTool.SyncPlaylists Start: " + _RunMode.ToString() + " to " + DriveSource);
+				ForceStop = false;
+				htAddedTracks.Clear();
+				foreach (DataRow drPlaylist in dtPlaylistList.Rows)
+				{
+					if (drPlaylist[playlistEnum.Sync.ToString()].ToString() != "true") { continue; }
+					string sPlaylistTitle = drPlaylist[playlistEnum.playlistName.ToString()].ToString();
+					mainForm.WriteLog("Playlist: " + sPlaylistTitle);
+					// WriteToM3U appends, so an update starts the playlist file anew.
+					string sM3UFilePath = DriveSource + TrimChars(sPlaylistTitle) + ".m3u";
+					if (_RunMode == RunModeEnum.Update && System.IO.File.Exists(sM3UFilePath)) { System.IO.File.Delete(sM3UFilePath); }
+					foreach (DataRow drTrack in dtTracksInPlaylists.Rows)
+					{
+						if (!((Hashtable)drTrack[trackEnum.playlistName.ToString()]).ContainsKey(sPlaylistTitle)) { continue; }
+						if (ForceStop)
+						{
+							mainForm.WriteLog("Sync stopped");
+							return;
+						}
+						string sFilePath = drTrack[trackEnum.filePath.ToString()].ToString();
+						string sSDCardPath = GetNewSDCardPath(sFilePath);
+						if (sSDCardPath == string.Empty)
+						{
+							iMissing = iMissing + 1;
+							mainForm.WriteLog("Missing: " + sFilePath);
+							continue;
+						}
+						string sTarget = DriveSource + sSDCardPath + GetTrackFile(sFilePath);
+						System.IO.FileInfo fiSource = new System.IO.FileInfo(sFilePath);
+						System.IO.FileInfo fiTarget = new System.IO.FileInfo(sTarget);
+						CopyStateEnum eState = CopyStateEnum.CopyNotRequired;
+						if (!fiTarget.Exists) { eState = CopyStateEnum.NewCopy; }
+						else if (fiTarget.Length != fiSource.Length || fiSource.LastWriteTime > fiTarget.LastWriteTime) { eState = CopyStateEnum.ModifiedFile; }
+						iStateCount[(int)eState] = iStateCount[(int)eState] + 1;
+						mainForm.WriteLog(eState.ToString() + ": " + sTarget);
+						if (_RunMode != RunModeEnum.Update) { continue; }
+						if (!htAddedTracks.ContainsKey(sTarget) && eState != CopyStateEnum.CopyNotRequired)
+						{
+							clsCustomUtils.CD_result eResult = CU.ConfirmDirectory(DriveSource + sSDCardPath);
+							if (eResult != clsCustomUtils.CD_result.AlreadyExists && eResult != clsCustomUtils.CD_result.Created)
+							{
+								mainForm.WriteLog("ERROR! " + eResult.ToString() + ": " + DriveSource + sSDCardPath);
+								return;
+							}
+							System.IO.File.Copy(sFilePath, sTarget, true);
+							htAddedTracks.Add(sTarget, sFilePath);
+						}
+						WriteToM3U(TrimChars(sPlaylistTitle), DriveSource, sTarget);
+					}
+				}
+				if (_RunMode == RunModeEnum.Update) { DeleteEmptySubFolders(DriveSource); }
+			}
+			catch (Exception err) { mainForm.WriteLog("ERROR! " + err.Message); }
+			finally
+			{
+				mainForm.WriteLog("mediaTool.SyncPlaylists End: " + CopyStateEnum.NewCopy.ToString() + " " + iStateCount[(int)CopyStateEnum.NewCopy]
+					+ ", " + CopyStateEnum.ModifiedFile.ToString() + " " + iStateCount[(int)CopyStateEnum.ModifiedFile]
+					+ ", " + CopyStateEnum.CopyNotRequired.ToString() + " " + iStateCount[(int)CopyStateEnum.CopyNotRequired]
+					+ ", Missing " + iMissing);
+			}
+		}
+
+
 		#region Winamp Routines
 
 		public void ReadWinampXML()
