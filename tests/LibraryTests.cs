@@ -14,18 +14,20 @@ namespace TormeTo.Winamp2WMP.Tests
             return _Form.MT.dtPlaylistList.Rows.Cast<DataRow>().Single(r => (string)r["playlistName"] == _Title);
         }
 
-        [Fact]
-        public void WinampReadFindsPlaylistsThroughTheSettingsFileAndTheirTracks()
+        [Theory]
+        [InlineData("")]
+        [InlineData("playlists.xml")]
+        public void WinampReadFindsPlaylistsThroughTheSettingsFileAndTheirTracks(string _SettingsXmlFileName)
         {
             using (LibraryFolder lib = new LibraryFolder())
             {
-                lib.WriteWinampSettings();
+                lib.WriteWinampSettings(_SettingsXmlFileName);
                 lib.Write("ml/playlists.xml", "<?xml version=\"1.0\" encoding=\"UTF-8\"?>\n<playlists playlists=\"2\">\n"
                     + "<playlist filename=\"plf1.m3u8\" title=\"Rock\" id=\"{1}\" songs=\"2\" seconds=\"380\"/>\n"
                     + "<playlist filename=\"plf2.m3u8\" title=\"Pop\" id=\"{2}\" songs=\"1\" seconds=\"200\"/>\n</playlists>\n");
-                lib.Write("ml/plf1.m3u8", "#EXTM3U\n#EXTINF:200,Abba - Waterloo\nMusic\\Abba\\Gold\\Waterloo.mp3\n"
+                lib.Write("ml/plf1.m3u8", "#EXTM3U\n#EXTINF:200,Abba - Waterloo\nMusic\\Abba\\Gold [Live]\\Waterloo & more.mp3\n"
                     + "#EXTINF:180,Queen - Bohemian Rhapsody\nMusic\\Queen\\Opera\\Bohemian Rhapsody.mp3\n");
-                lib.Write("ml/plf2.m3u8", "#EXTM3U\n#EXTINF:200,Abba - Waterloo\nMusic\\Abba\\Gold\\Waterloo.mp3\n");
+                lib.Write("ml/plf2.m3u8", "#EXTM3U\n#EXTINF:200,Abba - Waterloo\nMusic\\Abba\\Gold [Live]\\Waterloo & more.mp3\n");
                 Form1 form = new Form1();
 
                 form.MT.ReadWinampXML();
@@ -33,8 +35,9 @@ namespace TormeTo.Winamp2WMP.Tests
                 Assert.Equal("2", Playlist(form, "Rock")["trackCount"]);
                 Assert.Equal("1", Playlist(form, "Pop")["trackCount"]);
                 Assert.Equal(2, form.MT.dtTracksInPlaylists.Rows.Count);
-                Hashtable htShared = (Hashtable)form.MT.dtTracksInPlaylists.Select("filePath = 'C:\\Music\\Abba\\Gold\\Waterloo.mp3'").Single()["playlistName"];
-                Assert.True(htShared.ContainsKey("Rock") && htShared.ContainsKey("Pop"));
+                DataRow drShared = form.MT.dtTracksInPlaylists.Select("filePath = 'C:\\Music\\Abba\\Gold [Live]\\Waterloo & more.mp3'").Single();
+                Assert.True(((Hashtable)drShared["playlistName"]).ContainsKey("Rock") && ((Hashtable)drShared["playlistName"]).ContainsKey("Pop"));
+                Assert.Equal(new object[] { "Abba", "Waterloo", "Abba - Waterloo" }, new[] { drShared["artistName"], drShared["trackName"], drShared["artistAndTrack"] });
             }
         }
 
@@ -44,8 +47,8 @@ namespace TormeTo.Winamp2WMP.Tests
             using (LibraryFolder lib = new LibraryFolder())
             {
                 string sSong = lib.Root + "/Abba/Gold/Dancing Queen.mp3";
-                lib.WriteiTunesLibrary(new[] { new[] { "7", "Abba", "Gold", "Dancing Queen", sSong }, new[] { "9", "Queen", "Opera", "Love", lib.Root + "/Queen/Opera/Love.mp3" } },
-                    new[] { "Library", "7", "9" }, new[] { "Party", "7" });
+                lib.WriteiTunesLibrary(new[] { new[] { "5", "Radio", "", "Stream", null }, new[] { "7", "Abba", "Gold", "Dancing Queen", sSong },
+                    new[] { "9", "Queen", "Opera", "Love", lib.Root + "/Queen/Opera/Love.mp3" } }, new[] { "Library", "5", "7", "9" }, new[] { "Party", "7" });
                 Form1 form = new Form1();
 
                 form.MT.ReadiTunesXML();
@@ -54,7 +57,8 @@ namespace TormeTo.Winamp2WMP.Tests
                 Assert.Equal(sSong, ((string)drTrack["filePath"]).Replace('\\', '/'));
                 Assert.Equal("Abba - Dancing Queen", drTrack["artistAndTrack"]);
                 Assert.Equal(new[] { "Library", "Party" }, ((Hashtable)drTrack["playlistName"]).Keys.Cast<string>().OrderBy(k => k));
-                Assert.Equal("2", Playlist(form, "Library")["trackCount"]);
+                Assert.Equal(3, form.MT.dtTracksInPlaylists.Rows.Count);
+                Assert.Equal("3", Playlist(form, "Library")["trackCount"]);
                 Assert.Equal("1", Playlist(form, "Party")["trackCount"]);
             }
         }

@@ -190,9 +190,8 @@ namespace TormeTo.Winamp2WMP.Callbacks
             }
             else
             {
-                // SelectedItem is null when nothing is selected, so ToString throws here in that
-                // case.
-                sTempVal = _TheCombobox.SelectedItem.ToString();
+                // SelectedItem is null when nothing is selected, which gives an empty string.
+                sTempVal = Convert.ToString(_TheCombobox.SelectedItem);
             }
         }
 
@@ -432,18 +431,27 @@ namespace TormeTo.Winamp2WMP.Callbacks
         #endregion
         #region "Timer"
 
+        private delegate void EnableDisableTimerCallback(Form1 _TheForm, Timer _TheControl, bool _State);
         /// <summary>
-        /// No Invoke is used here. The call is made on whichever thread calls it, and any exception
-        /// is swallowed. _TheForm is not used.
+        /// The timer is switched on the form's UI thread, whose message loop makes it tick. Any
+        /// exception is swallowed.
         /// </summary>
         public void EnableDisableTimer(Form1 _TheForm, Timer _TheControl, bool _State)
         {
-            try
+            if (_TheForm.InvokeRequired)
             {
-                _TheControl.Enabled = _State;
+                EnableDisableTimerCallback d = new EnableDisableTimerCallback(EnableDisableTimer);
+                _TheForm.Invoke(d, new object[] { _TheForm, _TheControl, _State });
             }
-            catch (Exception)
+            else
             {
+                try
+                {
+                    _TheControl.Enabled = _State;
+                }
+                catch (Exception)
+                {
+                }
             }
         }
 

@@ -152,13 +152,14 @@ namespace TormeTo.Winamp2WMP.Customutils
                 if (_i > -1)
                 {
                     _TempVal = _r.Substring(0, _i);
-                    // A part that is blank after trimming does not advance the slot pointer, so
-                    // the next part is written into the same slot.
+                    // A part that is blank after trimming takes a slot only when empty entries are
+                    // kept.
                     if (_TempVal.Trim() == "")
                     {
                         if (!(_RemoveEmptyEntries))
                         {
                             _RetArray[_iRetArrayPointer] = _TempVal;
+                            _iRetArrayPointer++;
                         }
                     }
                     else

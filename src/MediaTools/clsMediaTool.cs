@@ -283,9 +283,9 @@ namespace TormeTo.Winamp2WMP.MediaTools
 				string[] path = _PCPath.Split("\\".ToCharArray());
 				string fileNameOnly = path[path.Length - 1];
 				string album = "Unknown Album";
-				if (album.Length > 3) { album = path[path.Length - 2]; }
+				if (path.Length > 3) { album = path[path.Length - 2]; }
 				string artist = "Unknown Artist";
-				if (artist.Length > 3) { artist = path[path.Length - 3]; }
+				if (path.Length > 3) { artist = path[path.Length - 3]; }
 				return artist + "\\" + album + "\\";
 			}
 			else
@@ -428,6 +428,7 @@ namespace TormeTo.Winamp2WMP.MediaTools
 								break;
 						}
 					}
+					reader.Close();
 					GetTracksInWinampPlaylists();
 				}
 				else
@@ -435,7 +436,7 @@ namespace TormeTo.Winamp2WMP.MediaTools
 					mainForm.WriteLog("ERROR! Can't locate: " + xmlFilePath + " *******************");
 				}
 			}
-			catch (Exception err) { err.Message.ToString(); }
+			catch (Exception err) { mainForm.WriteLog("ERROR! " + err.Message); }
 		}
 
 		private void GetPlaylistFromXML(XmlTextReader _element)
@@ -456,9 +457,11 @@ namespace TormeTo.Winamp2WMP.MediaTools
 				System.Data.DataRow dr = dtPlaylistList.NewRow();
 				dr.BeginEdit();
 				dr[playlistEnum.playlistName.ToString()] = sPlaylistTitle;
-				// The filename attribute is relative to the library folder, so it is prefixed with
-				// that folder.
-				dr[playlistEnum.filePath.ToString()] = this.swPathHelper + sFilePath;
+				// The filename attribute is relative to the folder of playlists.xml, so it is
+				// prefixed with that folder.
+				string sFolder = this.GetWinampXMLLocation;
+				sFolder = sFolder.Substring(0, sFolder.LastIndexOf("\\") + 1);
+				dr[playlistEnum.filePath.ToString()] = sFolder + sFilePath;
 				dr[playlistEnum.trackCount.ToString()] = sSongs;
 				dr[playlistEnum.Sync.ToString()] = "true";
 				dr.EndEdit();
@@ -466,7 +469,7 @@ namespace TormeTo.Winamp2WMP.MediaTools
 				// Rows are accepted straight away, so the table shows no pending changes.
 				dtPlaylistList.AcceptChanges();
 				mainForm.WriteLog("\t\t" + sPlaylistTitle + " track count: " + sSongs);
-				mainForm.WriteLog("\t\t" + sPlaylistTitle + " location   : " + this.swPathHelper + sFilePath);
+				mainForm.WriteLog("\t\t" + sPlaylistTitle + " location   : " + sFolder + sFilePath);
 				mainForm.WriteLog("Found playlist: " + sPlaylistTitle);
 			}
 			catch (Exception err) { err.Message.ToString(); }
@@ -511,14 +514,14 @@ namespace TormeTo.Winamp2WMP.MediaTools
 								// An #EXTINF line without a comma has no second element. The
 								// IndexOutOfRange exception is caught by the outer handler, which
 								// shows a message box and abandons all remaining playlists.
-								String[] sExtInfarray = sTrackData.Split(",".ToCharArray());
+								String[] sExtInfarray = sTrackData.Split(",".ToCharArray(), 2);
 								sArtist = sExtInfarray[1];
 								DebugVar = sTrackData + "|" + sArtist;
 								iDash = sArtist.LastIndexOf("-");
 								if (iDash > 0)
 								{
-									sTrackName = sArtist.Substring(iDash);
-									sArtist.Substring(0, iDash - 1);
+									sTrackName = sArtist.Substring(iDash + 1).Trim();
+									sArtist = sArtist.Substring(0, iDash).Trim();
 								}
 								else
 								{
@@ -535,10 +538,9 @@ namespace TormeTo.Winamp2WMP.MediaTools
 								// just "C:\".
 								sTrackData = "C:\\" + sTrackData;
 								int iFilePathLen = sTrackData.Length;
-								// A file path can contain quotes, brackets or wildcard characters,
-								// which break or change a DataTable.Select expression. They are
-								// escaped first; for example C:\Rock's [Live] becomes C:\Rock''s
-								// [[]Live[]].
+								// A file path can contain quotes, which break a DataTable.Select
+								// string literal. They are escaped first; for example C:\Rock's
+								// [Live] becomes C:\Rock''s [Live].
 								string sFilter = "filePath = '" + AdjustFilter(sTrackData) + "'";
 								int iArraySize = 0;
 								
@@ -577,8 +579,9 @@ namespace TormeTo.Winamp2WMP.MediaTools
 									playlistsHT.Add(sPlaylistTitle.ToString(), sPlaylistTitle.ToString());
 									drTracksInPlaylist.BeginEdit();
 									drTracksInPlaylist[trackEnum.albumName.ToString()] = sAlbum;
-									drTracksInPlaylist[trackEnum.artistAndTrack.ToString()] = TrimChars(sArtist);
-									drTracksInPlaylist[trackEnum.artistName.ToString()] = sTrackName;
+									drTracksInPlaylist[trackEnum.artistAndTrack.ToString()] = TrimChars(sExtInfarray[1]);
+									drTracksInPlaylist[trackEnum.artistName.ToString()] = sArtist;
+									drTracksInPlaylist[trackEnum.trackName.ToString()] = sTrackName;
 									drTracksInPlaylist[trackEnum.filePath.ToString()] = sTrackData;
 									drTracksInPlaylist[trackEnum.playlistName.ToString()] = playlistsHT;
 									drTracksInPlaylist[trackEnum.Sync.ToString()] = "false";
@@ -601,8 +604,8 @@ namespace TormeTo.Winamp2WMP.MediaTools
 		}
 
 		/// <summary>
-		/// Escapes one character at a time for a DataTable filter literal. A quote is doubled and
-		/// special characters are wrapped in brackets, so "a%b,c" becomes "a[%]b[,]c".
+		/// Escapes one character at a time for a DataTable filter string literal compared with
+		/// "=". Only a quote needs it there, and it is doubled, so "a'b" becomes "a''b".
 		/// </summary>
 		private string AdjustFilter(string _DataToFilter)
 		{
@@ -613,16 +616,6 @@ namespace TormeTo.Winamp2WMP.MediaTools
 			{
 				_Check = _Input.Substring(i, 1);
 				if (_Check.Equals("'")) { _Check = "''"; }
-				if (_Check.Equals("%")) { _Check = "[%]"; }
-				if (_Check.Equals("*")) { _Check = "[*]"; }
-				if (_Check.Equals("]")) { _Check = "[]]"; }
-				if (_Check.Equals("[")) { _Check = "[[]"; }
-				if (_Check.Equals("@")) { _Check = "[@]"; }
-				if (_Check.Equals("?")) { _Check = "[?]"; }
-				if (_Check.Equals("#")) { _Check = "[#]"; }
-				if (_Check.Equals("~")) { _Check = "[~]"; }
-				if (_Check.Equals("&")) { _Check = "[&]"; }
-				if (_Check.Equals(",")) { _Check = "[,]"; }
 				_Result = _Result + _Check;
 			}
 			return _Result;
@@ -676,8 +669,9 @@ namespace TormeTo.Winamp2WMP.MediaTools
 					}
 				}
 				GetPlaylistsFromiXML(reader);
+				reader.Close();
 			}
-			catch (Exception err) { err.Message.ToString(); }
+			catch (Exception err) { mainForm.WriteLog("ERROR! " + err.Message); }
 		}
 
 		private void GetTracksFromiXML(XmlReader reader)
@@ -701,9 +695,10 @@ namespace TormeTo.Winamp2WMP.MediaTools
 			// Skip everything in between and read until
 			// the location is found
 			bool artistFound = false;
-			// The loop ends at Location. Name, Artist and Album count only if they come before
-			// Location in the dictionary; anything after it is skipped.
-			while (reader.Read() && !artistFound)
+			// The loop ends at Location, or at the end of the track's dictionary when it has none.
+			// Name, Artist and Album count only if they come before Location in the dictionary;
+			// anything after it is skipped.
+			while (reader.Read() && !artistFound && !(reader.NodeType == XmlNodeType.EndElement && reader.Name == "dict"))
 			{
 				if (reader.Value == "Name")
 				{
