@@ -322,7 +322,7 @@ namespace TormeTo.Winamp2WMP.MediaTools
 			int iMissing = 0;
 			try
 			{
-				mainForm.WriteLog("mediaTool.SyncPlaylists Start: " + _RunMode.ToString() + " to " + DriveSource);
+				mainForm.WriteLog(thisName + ".SyncPlaylists Start: " + _RunMode.ToString() + " to " + DriveSource);
 				ForceStop = false;
 				htAddedTracks.Clear();
 				foreach (DataRow drPlaylist in dtPlaylistList.Rows)
@@ -377,7 +377,7 @@ namespace TormeTo.Winamp2WMP.MediaTools
 			catch (Exception err) { mainForm.WriteLog("ERROR! " + err.Message); }
 			finally
 			{
-				mainForm.WriteLog("mediaTool.SyncPlaylists End: " + CopyStateEnum.NewCopy.ToString() + " " + iStateCount[(int)CopyStateEnum.NewCopy]
+				mainForm.WriteLog(thisName + ".SyncPlaylists End: " + CopyStateEnum.NewCopy.ToString() + " " + iStateCount[(int)CopyStateEnum.NewCopy]
 					+ ", " + CopyStateEnum.ModifiedFile.ToString() + " " + iStateCount[(int)CopyStateEnum.ModifiedFile]
 					+ ", " + CopyStateEnum.CopyNotRequired.ToString() + " " + iStateCount[(int)CopyStateEnum.CopyNotRequired]
 					+ ", Missing " + iMissing);
@@ -391,7 +391,7 @@ namespace TormeTo.Winamp2WMP.MediaTools
 		{
 			try
 			{
-				mainForm.WriteLog("mediaTool.ReadWinampXML Start");
+				mainForm.WriteLog(thisName + ".ReadWinampXML Start");
 				string xmlFilePath = this.GetWinampXMLLocation;
 				// Only the rows are cleared. The columns stay, so dtPlaylistListInit keeps its
 				// schema on a reread.
@@ -443,7 +443,7 @@ namespace TormeTo.Winamp2WMP.MediaTools
 		{
 			try
 			{
-				mainForm.WriteLog("mediaTool.GetPlaylistFromXML Start");
+				mainForm.WriteLog(thisName + ".GetPlaylistFromXML Start");
 				string sFilePath = string.Empty;
 				string sPlaylistTitle = string.Empty;
 				string sSongs = string.Empty;
