@@ -22,9 +22,9 @@ namespace TormeTo.Winamp2WMP.MediaTools
 
 		private Hashtable htAddedTracks = new Hashtable();
 
-		private string swW7PathHelper = @"C:\Documents and Settings\" + System.Environment.UserName.ToString() + @"\AppData\Roaming\Winamp\Plugins\ml\";
+		private string swW7PathHelper = @"C:\Documents and Settings\" + System.Environment.UserName + @"\AppData\Roaming\Winamp\Plugins\ml\";
 
-		private string swXPPathHelper = @"C:\Documents and Settings\" + System.Environment.UserName.ToString() + @"\Application Data\Winamp\Plugins\ml\";
+		private string swXPPathHelper = @"C:\Documents and Settings\" + System.Environment.UserName + @"\Application Data\Winamp\Plugins\ml\";
 
 		private string siPathHelper { get { return System.Environment.GetFolderPath(sfMyMusic) + "\\iTunes\\"; } }
 
@@ -185,7 +185,7 @@ namespace TormeTo.Winamp2WMP.MediaTools
 			if (isWinMo6)
 			{
 				string[] pathParts = sSDFilePath.Split("\\".ToCharArray());
-				string fileNameOnly = pathParts[pathParts.Length - 1].ToString();
+				string fileNameOnly = pathParts[pathParts.Length - 1];
 				// The file is opened in append mode, so repeated calls add lines to an existing
 				// playlist file instead of replacing it.
 				StreamWriter m3UFileWriter = new StreamWriter(sM3UFilePath, true);
@@ -197,7 +197,7 @@ namespace TormeTo.Winamp2WMP.MediaTools
 				Uri selectedFileUri = new Uri(sSDFilePath);
 				StreamWriter m3UFileWriter = new StreamWriter(sM3UFilePath, true);
 				string drives = sSDFilePath.ToUpper().Substring(0, 2);
-				m3UFileWriter.Write(selectedFileUri.AbsoluteUri.ToString().Replace(drives, "SDCard") + m3UFileWriter.NewLine);
+				m3UFileWriter.Write(selectedFileUri.AbsoluteUri.Replace(drives, "SDCard") + m3UFileWriter.NewLine);
 				m3UFileWriter.Close();
 			}
 		}
@@ -561,7 +561,7 @@ namespace TormeTo.Winamp2WMP.MediaTools
 									{
 										try
 										{
-											playlistsHT.Add(sPlaylistTitle.ToString(), sPlaylistTitle.ToString());
+											playlistsHT.Add(sPlaylistTitle, sPlaylistTitle);
 											drsTracks2[0].BeginEdit();
 											drsTracks2[0][trackEnum.playlistName.ToString()] = playlistsHT;
 											drsTracks2[0].BeginEdit();
@@ -576,7 +576,7 @@ namespace TormeTo.Winamp2WMP.MediaTools
 									// is created whose set holds only the current playlist.
 									DataRow drTracksInPlaylist = dtTracksInPlaylists.NewRow();
 									Hashtable playlistsHT = new Hashtable();
-									playlistsHT.Add(sPlaylistTitle.ToString(), sPlaylistTitle.ToString());
+									playlistsHT.Add(sPlaylistTitle, sPlaylistTitle);
 									drTracksInPlaylist.BeginEdit();
 									drTracksInPlaylist[trackEnum.albumName.ToString()] = sAlbum;
 									drTracksInPlaylist[trackEnum.artistAndTrack.ToString()] = TrimChars(sExtInfarray[1]);
@@ -734,7 +734,7 @@ namespace TormeTo.Winamp2WMP.MediaTools
 					sFilePath = reader.Value;
 					Uri path = new Uri(sFilePath);
 					sFilePath = path.ToString().Replace("/", "\\");
-					sFilePath = sFilePath.ToString().Substring(17);
+					sFilePath = sFilePath.Substring(17);
 					dr[trackEnum.filePath.ToString()] = sFilePath;
 					// Built from the artist and name read so far, so it depends on those keys
 					// coming before Location.
