@@ -14,7 +14,6 @@ namespace TormeTo.Winamp2WMP.MediaTools
 		private TormeTo.Winamp2WMP.Customutils.clsCustomUtils CU = new TormeTo.Winamp2WMP.Customutils.clsCustomUtils();
 		private System.Environment.SpecialFolder sfMyMusic = System.Environment.SpecialFolder.MyMusic;
 
-		private string DebugVar = string.Empty;
 		public Form1 mainForm;
 		public DataTable dtPlaylistList = new DataTable("PlaylistList");
 
@@ -149,7 +148,7 @@ namespace TormeTo.Winamp2WMP.MediaTools
 				// both names reach this column.
 				_dt.Columns.Add("sync");
 			}
-			catch (Exception err) { err.Message.ToString(); }
+			catch (Exception) { }
 		}
 
 		private void dtTracksInPlaylistsInit(DataTable _dt)
@@ -173,7 +172,7 @@ namespace TormeTo.Winamp2WMP.MediaTools
 				// case-insensitive column lookup.
 				_dt.Columns.Add("sync");
 			}
-			catch (Exception err) { err.Message.ToString(); }
+			catch (Exception) { }
 		}
 
 		private void WriteToM3U(string sPlaylist, string sM3UPath, string sSDFilePath)
@@ -472,7 +471,7 @@ namespace TormeTo.Winamp2WMP.MediaTools
 				mainForm.WriteLog("\t\t" + sPlaylistTitle + " location   : " + sFolder + sFilePath);
 				mainForm.WriteLog("Found playlist: " + sPlaylistTitle);
 			}
-			catch (Exception err) { err.Message.ToString(); }
+			catch (Exception) { }
 		}
 
 		private void GetTracksInWinampPlaylists()
@@ -489,12 +488,8 @@ namespace TormeTo.Winamp2WMP.MediaTools
 				foreach (DataRow dr in this.dtPlaylistList.Rows)
 				{
 					iPLcnt = iPLcnt + 1;
-					DebugVar = iPLcnt.ToString();
-					bool debugthis = DebugVar == "2";
 					sPlaylistTitle = dr[playlistEnum.playlistName.ToString()].ToString();
 					sFilePath = dr[playlistEnum.filePath.ToString()].ToString();
-					string sTrackCount = dr[playlistEnum.trackCount.ToString()].ToString();
-					string contents = System.IO.File.ReadAllText(sFilePath);
 					string sEXTINF = string.Empty;
 					string sTrackData = string.Empty;
 					string sArtist = string.Empty;
@@ -508,7 +503,6 @@ namespace TormeTo.Winamp2WMP.MediaTools
 						{
 							sTrackData = sTrackData.Trim();
 
-							DebugVar = sTrackData;
 							if (sTrackData.StartsWith("#EXTINF"))
 							{
 								// An #EXTINF line without a comma has no second element. The
@@ -516,7 +510,6 @@ namespace TormeTo.Winamp2WMP.MediaTools
 								// shows a message box and abandons all remaining playlists.
 								String[] sExtInfarray = sTrackData.Split(",".ToCharArray(), 2);
 								sArtist = sExtInfarray[1];
-								DebugVar = sTrackData + "|" + sArtist;
 								iDash = sArtist.LastIndexOf("-");
 								if (iDash > 0)
 								{
@@ -528,7 +521,6 @@ namespace TormeTo.Winamp2WMP.MediaTools
 									sTrackName = sArtist;
 								}
 								iTrCnt = iTrCnt + 1;
-								int iTrackDiv = iTrCnt % 100;
 								sAlbum = "UNKNOWN";
 
 								sTrackData = sr.ReadLine();
@@ -537,37 +529,30 @@ namespace TormeTo.Winamp2WMP.MediaTools
 								// #EXTINF line, ReadLine returns null and the concatenation gives
 								// just "C:\".
 								sTrackData = "C:\\" + sTrackData;
-								int iFilePathLen = sTrackData.Length;
 								// A file path can contain quotes, which break a DataTable.Select
 								// string literal. They are escaped first; for example C:\Rock's
 								// [Live] becomes C:\Rock''s [Live].
 								string sFilter = "filePath = '" + AdjustFilter(sTrackData) + "'";
 								int iArraySize = 0;
 								
-								try
-								{
-									System.Data.DataRow[] drsTracks = dtTracksInPlaylists.Select(sFilter);
-								}
-								catch (Exception err) { string ss = err.Source + " says: " + err.Message; }
-
-								System.Data.DataRow[] drsTracks2 = dtTracksInPlaylists.Select(sFilter);
-								iArraySize = drsTracks2.Length;
+								System.Data.DataRow[] drsTracks = dtTracksInPlaylists.Select(sFilter);
+								iArraySize = drsTracks.Length;
 								if (iArraySize > 0)
 								{
 									// The track already has a row from an earlier playlist, so
 									// only this playlist's title is added to its set.
-									System.Collections.Hashtable playlistsHT = (System.Collections.Hashtable)drsTracks2[0][trackEnum.playlistName.ToString()];
+									System.Collections.Hashtable playlistsHT = (System.Collections.Hashtable)drsTracks[0][trackEnum.playlistName.ToString()];
 									if (!playlistsHT.ContainsKey(sPlaylistTitle))
 									{
 										try
 										{
 											playlistsHT.Add(sPlaylistTitle, sPlaylistTitle);
-											drsTracks2[0].BeginEdit();
-											drsTracks2[0][trackEnum.playlistName.ToString()] = playlistsHT;
-											drsTracks2[0].BeginEdit();
-											drsTracks2[0].AcceptChanges();
+											drsTracks[0].BeginEdit();
+											drsTracks[0][trackEnum.playlistName.ToString()] = playlistsHT;
+											drsTracks[0].BeginEdit();
+											drsTracks[0].AcceptChanges();
 										}
-										catch (Exception err) { string ss = err.Source + " says: " + err.Message; }
+										catch (Exception) { }
 									}
 								}
 								else
@@ -592,7 +577,7 @@ namespace TormeTo.Winamp2WMP.MediaTools
 										dtTracksInPlaylists.Rows.Add(drTracksInPlaylist);
 										dtTracksInPlaylists.AcceptChanges();
 									}
-									catch (Exception err) { string ss = err.Source + " says: " + err.Message; }
+									catch (Exception) { }
 								}
 							}
 						}
@@ -658,7 +643,6 @@ namespace TormeTo.Winamp2WMP.MediaTools
 							{
 								GetTracksFromiXML(reader);
 								iTrCnt = iTrCnt + 1;
-								int iitrackDiv = iTrCnt % 100;
 							}
 							if (reader.Value == "Playlists")
 							{
@@ -760,7 +744,6 @@ namespace TormeTo.Winamp2WMP.MediaTools
 			bool plArrayBegins = false;
 			bool trackArrayRawData = false;
 			string sTracksInPlaylist = string.Empty;
-			string _Check = string.Empty;
 			int iTrackCount = 0;
 			while (reader.Read() && !arrayEndFound)
 			{
@@ -772,8 +755,6 @@ namespace TormeTo.Winamp2WMP.MediaTools
 					{
 						if (plReader.Value == "Name")
 						{
-							_Check = plReader.Value;
-							_Check = plReader.Name;
 							reader.Read();
 							reader.Read();
 							reader.Read();
@@ -781,8 +762,6 @@ namespace TormeTo.Winamp2WMP.MediaTools
 							do
 							{
 								plReader.Read();
-								_Check = plReader.Value;
-								_Check = plReader.Name;
 							}
 							while (plReader.Name != "array" && plReader.Name != "dict");
 							if (plReader.Name == "array" && plReader.IsStartElement())
@@ -844,16 +823,6 @@ namespace TormeTo.Winamp2WMP.MediaTools
 								}
 							}
 						}
-					}
-					if (plReader.Name == "array" && !plReader.IsStartElement())
-					{
-						_Check = plReader.Value;
-						_Check = plReader.Name;
-					}
-					if (plReader.Name == "dict" && !plReader.IsStartElement())
-					{
-						_Check = plReader.Value;
-						_Check = plReader.Name;
 					}
 				}
 			}
