@@ -667,22 +667,22 @@ namespace TormeTo.Winamp2WMP.MediaTools
 			reader.Read();
 			// Track ID has been identified
 			// Get next value...
-			string sMinusWinKey = reader.Value;
+			string sTrackID = reader.Value;
 			string sArtist = string.Empty; 
 			string sAlbum = string.Empty; 
 			string sTrackName = string.Empty; 
 			string sFilePath = string.Empty;
 			string sSync = "false";
-			dr[trackEnum.trackID.ToString()] = sMinusWinKey;
+			dr[trackEnum.trackID.ToString()] = sTrackID;
 			dr[trackEnum.Sync.ToString()] = sSync;
 			dr[trackEnum.playlistName.ToString()] = new System.Collections.Hashtable();
 			// Skip everything in between and read until
 			// the location is found
-			bool artistFound = false;
+			bool locationFound = false;
 			// The loop ends at Location, or at the end of the track's dictionary when it has none.
 			// Name, Artist and Album count only if they come before Location in the dictionary;
 			// anything after it is skipped.
-			while (reader.Read() && !artistFound && !(reader.NodeType == XmlNodeType.EndElement && reader.Name == "dict"))
+			while (reader.Read() && !locationFound && !(reader.NodeType == XmlNodeType.EndElement && reader.Name == "dict"))
 			{
 				if (reader.Value == "Name")
 				{
@@ -723,7 +723,7 @@ namespace TormeTo.Winamp2WMP.MediaTools
 					// Built from the artist and name read so far, so it depends on those keys
 					// coming before Location.
 					dr[trackEnum.artistAndTrack.ToString()] = sArtist + " - " + sTrackName;
-					artistFound = true;
+					locationFound = true;
 				}
 			}
 			// The row is added even when no Location key was found. In that case filePath and
@@ -742,8 +742,7 @@ namespace TormeTo.Winamp2WMP.MediaTools
 			string sTrackID = string.Empty;
 			bool arrayEndFound = false;
 			bool plArrayBegins = false;
-			bool trackArrayRawData = false;
-			string sTracksInPlaylist = string.Empty;
+			bool trackArrayEndFound = false;
 			int iTrackCount = 0;
 			while (reader.Read() && !arrayEndFound)
 			{
@@ -767,9 +766,9 @@ namespace TormeTo.Winamp2WMP.MediaTools
 							if (plReader.Name == "array" && plReader.IsStartElement())
 							{
 								XmlReader trReader = plReader.ReadSubtree();
-								trackArrayRawData = false;
+								trackArrayEndFound = false;
 								iTrackCount = 0;
-								while (trReader.Read() && !trackArrayRawData)
+								while (trReader.Read() && !trackArrayEndFound)
 								{
 									if (reader.Value == "Track ID")
 									{
@@ -777,10 +776,10 @@ namespace TormeTo.Winamp2WMP.MediaTools
 										reader.Read();
 										reader.Read();
 										reader.Read();
-										sTracksInPlaylist = reader.Value;
+										sTrackID = reader.Value;
 										// The quote is doubled so that the ID is a valid string
 										// literal in the filter.
-										string sFilter = "trackID = '" + sTracksInPlaylist.Replace("'", "''") + "'";
+										string sFilter = "trackID = '" + sTrackID.Replace("'", "''") + "'";
 										System.Data.DataRow[] foundRows = dtTracksInPlaylists.Select(sFilter);
 										System.Collections.Hashtable playlistsHT = null;
 										foreach (System.Data.DataRow dr in foundRows)
@@ -818,7 +817,7 @@ namespace TormeTo.Winamp2WMP.MediaTools
 										dr[playlistEnum.trackCount.ToString()] = iTrackCount;
 										dr[playlistEnum.Sync.ToString()] = "true";
 										dtPlaylistList.Rows.Add(dr);
-										trackArrayRawData = true;
+										trackArrayEndFound = true;
 									}
 								}
 							}
