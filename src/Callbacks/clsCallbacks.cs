@@ -11,7 +11,7 @@ namespace TormeTo.Winamp2WMP.Callbacks
     /// </summary>
     internal class clsCallbacks
     {
-        #region "Lable Text"
+        #region "Label Text"
 
         /// <summary>
         /// The delegate signature must match LabelText exactly, because the method passes itself to
@@ -198,7 +198,7 @@ namespace TormeTo.Winamp2WMP.Callbacks
         #endregion
         #region "ProgressBar"
 
-        private delegate void ProgressBarUpadateCallback(Form1 _TheForm, ProgressBar _TheProgressBar, int _iVal, int _iMax);
+        private delegate void ProgressBarUpdateCallback(Form1 _TheForm, ProgressBar _TheProgressBar, int _iVal, int _iMax);
         /// <summary>
         /// _iVal is a command as well as an amount. -1 sets Maximum to _iMax and resets Value to 0.
         /// 0 only resets Value. Any other value is added to the current Value. _iMax is used only
@@ -211,7 +211,7 @@ namespace TormeTo.Winamp2WMP.Callbacks
             // If these threads are different, it returns true.
             if (_TheProgressBar.InvokeRequired)
             {
-                ProgressBarUpadateCallback d = new ProgressBarUpadateCallback(ProgressBarUpdate);
+                ProgressBarUpdateCallback d = new ProgressBarUpdateCallback(ProgressBarUpdate);
                 _TheForm.Invoke(d, new object[] { _TheForm, _TheProgressBar, _iVal, _iMax });
             }
             else

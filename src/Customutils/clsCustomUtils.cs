@@ -95,8 +95,8 @@ namespace TormeTo.Winamp2WMP.Customutils
         {
             string _Splitter = ".";
             char[] _Splitter2 = _Splitter.ToCharArray();
-            string[] _Directories = _Input.Split(_Splitter2);
-            return _Directories[_Directories.Length - 1];
+            string[] _Parts = _Input.Split(_Splitter2);
+            return _Parts[_Parts.Length - 1];
         }
 
 
