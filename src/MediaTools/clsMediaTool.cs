@@ -589,21 +589,12 @@ namespace TormeTo.Winamp2WMP.MediaTools
 		}
 
 		/// <summary>
-		/// Escapes one character at a time for a DataTable filter string literal compared with
-		/// "=". Only a quote needs it there, and it is doubled, so "a'b" becomes "a''b".
+		/// Escapes a value for a DataTable filter string literal compared with "=". Only a quote
+		/// needs it there, and it is doubled, so "a'b" becomes "a''b".
 		/// </summary>
 		private string AdjustFilter(string _DataToFilter)
 		{
-			string _Input = _DataToFilter;
-			string _Result = string.Empty;
-			string _Check = string.Empty;
-			for (int i = 0; i < _Input.Length; i++)
-			{
-				_Check = _Input.Substring(i, 1);
-				if (_Check.Equals("'")) { _Check = "''"; }
-				_Result = _Result + _Check;
-			}
-			return _Result;
+			return _DataToFilter.Replace("'", "''");
 		}
 
 		#endregion
@@ -779,7 +770,7 @@ namespace TormeTo.Winamp2WMP.MediaTools
 										sTrackID = reader.Value;
 										// The quote is doubled so that the ID is a valid string
 										// literal in the filter.
-										string sFilter = "trackID = '" + sTrackID.Replace("'", "''") + "'";
+										string sFilter = "trackID = '" + AdjustFilter(sTrackID) + "'";
 										System.Data.DataRow[] foundRows = dtTracksInPlaylists.Select(sFilter);
 										System.Collections.Hashtable playlistsHT = null;
 										foreach (System.Data.DataRow dr in foundRows)
